@@ -1,0 +1,10 @@
+using DG.Tweening;
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing to the shared GUIBase open and close animation.
+/// </summary>
+public class BirdGUI : GUIBase
+{
+
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+
+/// <summary>
+/// Moves the particle effect to where the mouse was released and plays it.
+/// </summary>
+public class Particle : MonoBehaviour
+{
+    ParticleSystem ps;
+    void Start()
+    {
+        ps = GetComponent<ParticleSystem>();
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if (Input.GetMouseButtonUp(0))
+        {
+            Vector3 tempV = Camera.main.WorldToScreenPoint(transform.position);
+            Vector3 temp = Input.mousePosition;
+            // Keeps the particle's depth so the point lands on its plane.
+            temp.z = tempV.z;
+            Vector3 worldPos = Camera.main.ScreenToWorldPoint(temp);
+            transform.position = worldPos;
+            ps.Play();
+        }
+    }
+}

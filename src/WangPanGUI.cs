@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing to the shared GUIBase open and close animation.
+/// </summary>
+public class WangPanGUI : GUIBase {
+}
