@@ -68,6 +68,7 @@ public class TimeManager : Singleton<TimeManager>
         }
         _Time.text = "<color=white>" + RealLifeTime() + "</color>";
         _TimeSmall.text = _Time.text;
+        _Period.text = RealLifePeriod();
         SpawnDarkEnergy();
     }
 
