@@ -112,7 +112,6 @@ namespace UnityEngine {
         public Transform transform => owner.transform;
         public override string name { get => owner.name; set => owner.name = value; }
         public T GetComponent<T>() => owner.GetComponent<T>();
-        public T GetComponentInChildren<T>() => owner.GetComponentInChildren<T>();
     }
 
     public class Coroutine {

@@ -6,14 +6,12 @@ using System.Linq;
 namespace UnityEngine {
     public enum RigidbodyType2D {
         Dynamic,
-        Kinematic,
         Static
     }
 
     public class Rigidbody2D : Component {
         public Vector2 velocity;
         public RigidbodyType2D bodyType;
-        public float gravityScale = 1;
     }
 
     public struct ContactFilter2D {
@@ -66,7 +64,7 @@ namespace UnityEngine {
             var all = Colliders().ToList();
             foreach (var body in Engine.ActiveObjects().SelectMany(g => g.components).OfType<Rigidbody2D>().ToList()) {
                 if (body.bodyType != RigidbodyType2D.Dynamic) continue;
-                body.velocity.y += gravity * body.gravityScale * dt;
+                body.velocity.y += gravity * dt;
                 body.transform.position += (Vector3)body.velocity * dt;
                 foreach (var own in body.gameObject.components.OfType<Collider2D>()) {
                     foreach (var other in all) {

@@ -77,10 +77,9 @@ namespace UnityEngine.EventSystems {
 namespace UnityEngine.UI {
     public class Text : Component {
         public string text = "";
-        public int fontSize = 14;
 
-        /// <summary>The width the text asks for: a plain fontSize per character.</summary>
-        public float preferredWidth => text.Length * fontSize;
+        /// <summary>The width the text asks for: a plain 14 per character.</summary>
+        public float preferredWidth => text.Length * 14;
     }
 
     public class Image : Component {

@@ -53,6 +53,8 @@ public class AppTests : Play {
         Do("key escape", "wait 0.3", "click Slot3", "wait 0.3", "click dialogueText#1", "wait 1.2");
         Assert.Equal(100, App(2).Energy);
         Assert.True(((ChatCPU)App(3)).isEnergyBuff);
+        Do("wait 60");
+        Assert.False(((ChatCPU)App(3)).isEnergyBuff);
     }
 
     [Fact]

@@ -43,7 +43,9 @@ public class DesktopTests : Play {
 
     [Fact]
     public void DataModeShowsNumbersAndLocksButtons() {
+        App(0).shielding = 30;
         Do("click ModeButton");
+        Assert.Equal("<color=#FBFF26>10000</color>\n<color=#1CB5FF>30</color>", Slot(0).energydisplay.text);
         Assert.All(Desk.apps, s => Assert.False(s.button.interactable));
         Assert.True(Slot(5).energydisplay.gameObject.activeSelf);
         Assert.Equal("Placeholder", Slot(5).button.image.sprite.name);
