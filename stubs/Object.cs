@@ -14,7 +14,7 @@ namespace UnityEngine {
 
         internal Object ShallowCopy() => (Object)MemberwiseClone();
 
-        /// <summary>Removed at the end of the frame.</summary>
+        /// <summary>Removed at the end of the frame; the scripts destroy whole objects only.</summary>
         public static void Destroy(Object obj) => Engine.destroyQueue.Add(obj);
 
         public static T Instantiate<T>(T original) where T : Object => Instantiate(original, null);
