@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -57,9 +56,11 @@ public static class Program {
             case "show":
                 foreach (var g in Visible()) {
                     var text = g.GetComponent<Text>();
-                    if (text != null) Console.WriteLine($"{g.name}: {Regex.Replace(text.text, "<[^>]*>", "").Replace('\n', ' ')}");
+                    if (text != null) Console.WriteLine($"{g.name}: {text.text.Replace('\n', ' ')}");
                     var image = g.GetComponent<Image>();
                     if (image != null) Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0} [{1}] at ({2:0.##}, {3:0.##})", g.name, image.sprite?.name, g.transform.position.x, g.transform.position.y));
+                    var slider = g.GetComponent<Slider>();
+                    if (slider != null) Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0} = {1:0.##}", g.name, slider.value));
                 }
                 break;
             default:
@@ -84,11 +85,14 @@ public static class Program {
         return found;
     }
 
-    /// <summary>Active objects in hierarchy order, leaving out those scaled to zero somewhere up their parents.</summary>
+    /// <summary>
+    /// Active objects in hierarchy order, leaving out those scaled to zero or faded out by a
+    /// CanvasGroup somewhere up their parents.
+    /// </summary>
     public static List<GameObject> Visible() {
         var list = new List<GameObject>();
         void Walk(Transform t) {
-            if (!t.gameObject.activeSelf || t.localScale.x == 0 || t.localScale.y == 0) return;
+            if (!t.gameObject.activeSelf || t.localScale.x == 0 || t.localScale.y == 0 || t.GetComponent<CanvasGroup>()?.alpha <= 0) return;
             list.Add(t.gameObject);
             for (int i = 0; i < t.childCount; i++) Walk(t.GetChild(i));
         }

@@ -1,6 +1,5 @@
-// Builds the desktop scene the way ../shared/SCENE.md lays it out: the objects, assets and prefabs
-// that the engine's scene files would hold, their fields set, everything inactive until woken,
-// managers first.
+// Builds the desktop scene: the objects, assets and prefabs that the engine's scene files would
+// hold, their fields set, everything inactive until woken, managers first.
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
@@ -328,7 +327,7 @@ public static class Scene {
         g.AddComponent<BoxCollider2D>().size = new Vector2(160, 140);
         var slot = g.AddComponent<PositionBase>();
         slot.button = button;
-        button.onClick.AddListener(slot.OpenGUI);
+        if (i > 0) button.onClick.AddListener(slot.OpenGUI);
         slot.energydisplay = Label("Energy", g.transform, "", 0, -50);
         slot.energydisplay.gameObject.SetActive(false);
         slot.shadepanel = Picture("Shade", g.transform, "Shade").gameObject;

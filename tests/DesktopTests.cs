@@ -88,6 +88,7 @@ public class DesktopTests : Play {
         Assert.Equal(new[] { "Clock", "Settings", "LCTalk" }, new[] { 0, 1, 2 }.Select(i => App(i).name));
         Assert.True(Slot(6).empty && Slot(7).empty && Slot(8).empty);
         Assert.Equal(20, Desk.Ram);
+        Assert.False(App(1).gui.transform.localScale.x > 0);
     }
 
     [Fact]
