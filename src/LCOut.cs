@@ -60,10 +60,9 @@ public class LCOut : GUIBase {
     /// </summary>
     public void Shit() {
         if (Singleton<DesktopManager>.Instance.Ram < 10) {
-            // Stopping by name does not affect a coroutine started from an IEnumerator, so
-            // repeated failures can overlap their fades.
+            // Started by name, so that stopping by name restarts the fade instead of overlapping it.
             StopCoroutine("OrderFailure");
-            StartCoroutine(OrderFailure());
+            StartCoroutine("OrderFailure");
             return;
         }
         takeOrder();
@@ -77,7 +76,7 @@ public class LCOut : GUIBase {
     public void Goose() {
         if (Singleton<DesktopManager>.Instance.Ram < 30) {
             StopCoroutine("OrderFailure");
-            StartCoroutine(OrderFailure());
+            StartCoroutine("OrderFailure");
             return;
         }
         takeOrder();
@@ -91,7 +90,7 @@ public class LCOut : GUIBase {
     public void Curry() {
         if (Singleton<DesktopManager>.Instance.Ram < 60) {
             StopCoroutine("OrderFailure");
-            StartCoroutine(OrderFailure());
+            StartCoroutine("OrderFailure");
             return;
         }
         takeOrder();
@@ -107,6 +106,7 @@ public class LCOut : GUIBase {
     /// tipTimeCounterSet seconds.
     /// </summary>
     private IEnumerator OrderFailure() {
+        tipTimeCounter = tipTimeCounterSet;
         CanvasGroup.alpha = 1f;
         yield return new WaitForSeconds(0.5f);
         
@@ -171,11 +171,11 @@ public class LCOut : GUIBase {
     }
 
     /// <summary>
-    /// A neighbour lies within 180 horizontally and 151 vertically of this window in local
-    /// coordinates, a window that includes this position itself.
+    /// A neighbour lies within 180 horizontally and 151 vertically of this app's slot in local
+    /// coordinates, a window that includes the slot itself.
     /// </summary>
     private bool checkNeighborDistance(Vector2 pos) {
-        return (Mathf.Abs(pos.x - transform.localPosition.x) < 180f) && (Mathf.Abs(pos.y - transform.localPosition.y) < 151f);
+        return (Mathf.Abs(pos.x - app.position.transform.localPosition.x) < 180f) && (Mathf.Abs(pos.y - app.position.transform.localPosition.y) < 151f);
     }
 
     private void takeOrder() {

@@ -203,7 +203,8 @@ public class PositionBase : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
         bc.OverlapCollider(new ContactFilter2D().NoFilter(),hit);
 
         collision = hit[0];
-        if(collision != null)
+        // Fixed and clock slots keep their apps, so they are never a swap target.
+        if(collision != null && !collision.GetComponent<PositionBase>().fixedapp && !collision.GetComponent<PositionBase>().isClock)
         {
             Debug.Log(collision.gameObject.name);
             //if 碰到被交换的
@@ -241,15 +242,17 @@ public class PositionBase : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
         }
         this.transform.parent = localParent;
         // A release before the hold time ran out is only a tap, so nothing is swapped.
-        if(isfollow == 0)//1.松手早了 2.一直是0
+        if(isfollow >= 0)//1.松手早了 2.一直是0
         {
+            isfollow = 0;
             return;
         }
         isfollow = 0;//归0
         transform.localPosition = originalpos;
 
         #region 交换位置
-        // A swap costs 5 ram; with less than 5 the drag ends and nothing changes.
+        // A swap costs 5 ram; with less than 5 the drag ends, nothing changes and the target goes
+        // back to its place.
         if(swapped != null && Singleton<DesktopManager>.Instance.Ram >= 5){
 
             Singleton<DesktopManager>.Instance.Ram -= 5;
@@ -287,9 +290,9 @@ public class PositionBase : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
             {
                 p.button.image.sprite = Singleton<ObjectManager>.Instance._Transparent;
             }
-            swapped = null;
             
         }
+        swapped = null;
         #endregion
     }
     #endregion

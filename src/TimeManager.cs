@@ -42,7 +42,8 @@ public class TimeManager : Singleton<TimeManager>
     private void Update()
     {
         // The lose panel appears 5 seconds after the clock's energy reaches zero and the game is
-        // then paused. While doomcd counts down the check is skipped, so the warning shows once.
+        // then paused. While doomcd counts down, and once the panel shows, the check is skipped, so
+        // the warning shows once.
         if(doomcd>0){
             doomcd-=Time.deltaTime;
             if(doomcd<=0){
@@ -50,7 +51,7 @@ public class TimeManager : Singleton<TimeManager>
                 Time.timeScale=0;
             }
         }
-        else if(_Clock.currentapp.Energy <= 0){
+        else if(_Clock.currentapp.Energy <= 0 && !_LosePanel.activeSelf){
                 doomcd=5;
             Singleton<TutorialManager>.Instance.Activate("哦不！时钟的能量归零了！防御失败了！");
 
@@ -102,11 +103,12 @@ public class TimeManager : Singleton<TimeManager>
 
 
 
-        if(time >= 330 && time <=330.1f){
+        if(time >= 330 && time - Time.deltaTime < 330){
             Singleton<TutorialManager>.Instance.Activate("午夜就快要到了，做好准备！");
         }
 
-        if(time >= 89.9f && time < 90)
+        // Dawn comes once, in the frame that passes 89.9, however long that frame is.
+        if(time >= 89.9f && time - Time.deltaTime < 89.9f)
         {
 
             Singleton<TutorialManager>.Instance.Activate("你活过了这个午夜。恭喜！但下一天的进攻会更加猛烈，继续存活下去吧！");

@@ -4,6 +4,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 
 namespace UnityEngine {
     public class Object {
@@ -118,6 +119,7 @@ namespace UnityEngine {
         internal IEnumerator routine;
         internal float wait;
         internal int startFrame;
+        internal string name;
     }
 
     public class WaitForSeconds {
@@ -142,9 +144,16 @@ namespace UnityEngine {
             return c;
         }
 
-        /// <summary>Stops only coroutines started by name, which this stand-in does not start.</summary>
-        public void StopCoroutine(string methodName) {
+        /// <summary>Starts this script's coroutine method of that name; StopCoroutine(name) stops it.</summary>
+        public Coroutine StartCoroutine(string methodName) {
+            var method = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            var c = StartCoroutine((IEnumerator)method.Invoke(this, null));
+            c.name = methodName;
+            return c;
         }
+
+        /// <summary>Stops only coroutines started by name.</summary>
+        public void StopCoroutine(string methodName) => routines.RemoveAll(c => c.name == methodName);
 
         public void StopAllCoroutines() => routines.Clear();
     }

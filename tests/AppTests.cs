@@ -87,12 +87,12 @@ public class AppTests : Play {
         Do("click Goose", "wait 1");
         Assert.Equal(0, order.CanvasGroup.alpha);
         Assert.Equal(20, Desk.Ram);
-        foreach (int i in new[] { 4, 5, 6 }) App(i).Energy = 10;
+        foreach (int i in new[] { 2, 6, 7 }) App(i).Energy = 10;
         Do("click Shit");
         Assert.Equal(10, Desk.Ram);
         Assert.True(order.buyInterface.gameObject.activeSelf);
         Do("wait 5");
-        Assert.Equal(new float[] { 10, 100, 100 }, new[] { 4, 5, 6 }.Select(i => App(i).Energy));
+        Assert.Equal(new float[] { 10, 10, 100 }, new[] { 2, 6, 7 }.Select(i => App(i).Energy));
         Do("wait 1.5");
         Assert.False(order.gameObject.activeSelf);
     }

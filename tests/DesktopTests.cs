@@ -83,8 +83,9 @@ public class DesktopTests : Play {
     public void DragIsRefusedWithoutRamAndForFixedAndClockSlots() {
         Desk.Ram = 4;
         Do("drag Slot2 Slot6");
+        Assert.Equal(Slot(6).originalpos, Slot(6).transform.localPosition);
         Desk.Ram = 20;
-        Do("drag Slot1 Slot7", "drag Slot0 Slot8");
+        Do("drag Slot1 Slot7", "drag Slot0 Slot8", "drag Slot2 Slot0");
         Assert.Equal(new[] { "Clock", "Settings", "LCTalk" }, new[] { 0, 1, 2 }.Select(i => App(i).name));
         Assert.True(Slot(6).empty && Slot(7).empty && Slot(8).empty);
         Assert.Equal(20, Desk.Ram);
@@ -115,6 +116,9 @@ public class DesktopTests : Play {
         Do("wait 1");
         Assert.Equal(1, Clock.currentday);
         Assert.Equal("Day", Desk.GetComponent<AudioSource>().clip.name);
+        Clock.time = 89.8f;
+        Engine.Step(0.3f);
+        Assert.Equal(2, Clock.currentday);
         App(0).Energy = 0;
         Do("wait 5.1");
         Assert.NotNull(Seen("LosePanel"));
