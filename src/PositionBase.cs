@@ -16,7 +16,7 @@ public class PositionBase : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
     /// Starts empty; Awake clears it only for a slot given an app in the inspector, unless it is
     /// the clock.
     /// </summary>
-    public new bool empty=true;
+    public bool empty=true;
     public PositionBase prev;
     public PositionBase[] next;
     public Button button;
