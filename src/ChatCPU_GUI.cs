@@ -62,21 +62,21 @@ public class ChatCPU_GUI : GUIBase
     public void SetUpButton()
     {
         int index;
-        foreach(Transform childButon in buttonTransform)
+        foreach(Transform child in buttonTransform)
         {
-            Destroy(childButon.gameObject);
+            Destroy(child.gameObject);
         }
         // Three buttons in fixed order: energy, shield, ram. Each list must hold at least one
         // entry.
-        var test1=Instantiate(chatButton, buttonTransform);
+        var energyButton=Instantiate(chatButton, buttonTransform);
         index=Random.Range(0,energyDialogues.Count);
-        test1.SetUpDialogue(energyDialogues[index]);
-        var test2=Instantiate(chatButton,buttonTransform);
+        energyButton.SetUpDialogue(energyDialogues[index]);
+        var shieldButton=Instantiate(chatButton,buttonTransform);
         index=Random.Range(0,shieldDialogues.Count);
-        test2.SetUpDialogue(shieldDialogues[index]);
-        var test3=Instantiate(chatButton, buttonTransform);
+        shieldButton.SetUpDialogue(shieldDialogues[index]);
+        var ramButton=Instantiate(chatButton, buttonTransform);
         index=Random.Range(0,ramDialogues.Count);
-        test3.SetUpDialogue(ramDialogues[index]);
+        ramButton.SetUpDialogue(ramDialogues[index]);
     }
     public void Response()
     {

@@ -79,9 +79,9 @@ public class NewBean_GUI : GUIBase
                    }
         
         
-           NewBeanButton temp = Instantiate(chatButton,buttonTransform);   
+           NewBeanButton energyButton = Instantiate(chatButton,buttonTransform);   
            int index = Random.Range(0,energyDialogues.Count);
-           temp.SetUpDialogue(energyDialogues[index]);
+           energyButton.SetUpDialogue(energyDialogues[index]);
        
         
         

@@ -16,11 +16,11 @@ public class Particle : MonoBehaviour
     {
         if (Input.GetMouseButtonUp(0))
         {
-            Vector3 tempV = Camera.main.WorldToScreenPoint(transform.position);
-            Vector3 temp = Input.mousePosition;
+            Vector3 screenPos = Camera.main.WorldToScreenPoint(transform.position);
+            Vector3 mousePos = Input.mousePosition;
             // Keeps the particle's depth so the point lands on its plane.
-            temp.z = tempV.z;
-            Vector3 worldPos = Camera.main.ScreenToWorldPoint(temp);
+            mousePos.z = screenPos.z;
+            Vector3 worldPos = Camera.main.ScreenToWorldPoint(mousePos);
             transform.position = worldPos;
             ps.Play();
         }

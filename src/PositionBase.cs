@@ -30,7 +30,7 @@ public class PositionBase : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
     /// Drag state. Above 0 the press is still being held; below 0 a drag is in progress; 0 means
     /// idle.
     /// </summary>
-    private float isfollow;
+    private float followState;
     /// <summary>
     /// Static: only one slot across all positions can be the current swap target.
     /// </summary>
@@ -44,7 +44,7 @@ public class PositionBase : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
 
     private void Awake()
     {
-        isfollow = 0;
+        followState = 0;
         openguicd = 0;
 
         localParent=transform.parent;
@@ -90,13 +90,13 @@ public class PositionBase : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
 
 
         #region 交换功能
-        // Once the hold time passes, isfollow goes slightly below 0, and LateUpdate then starts
+        // Once the hold time passes, followState goes slightly below 0, and LateUpdate then starts
         // the drag.
-        if(isfollow >0)
+        if(followState >0)
         {
-            isfollow -= Time.deltaTime;
+            followState -= Time.deltaTime;
         }
-        else if(isfollow == 0 && swapped != this.gameObject)
+        else if(followState == 0 && swapped != this.gameObject)
         {
             // An idle slot snaps back to its place unless it is showing the swap preview.
             transform.localPosition = originalpos;
@@ -129,7 +129,7 @@ public class PositionBase : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
         currentapp.UpdateValues();
 
         // The drag is handled in LateUpdate, after every slot's Update has reset its position.
-        if(isfollow < 0)
+        if(followState < 0)
         {
             OnPointerMove();
         }
@@ -163,7 +163,7 @@ public class PositionBase : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
             return;
         }
         // The press must be held for 0.5 s before a drag starts.
-        isfollow = 0.5f;//这个值通过实验设置
+        followState = 0.5f;//这个值通过实验设置
         //按住一段时间后可以开始交换trigger 一次是500ms
 
         #endregion
@@ -177,7 +177,7 @@ public class PositionBase : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
         {
             return;
         }
-        if(isfollow <0)//拖拽时发生的效果
+        if(followState <0)//拖拽时发生的效果
         {
             // Reparented to the UI centre while dragged; OnPointerUp puts it back.
             this.transform.parent = Singleton<ObjectManager>.Instance.UIcenter;
@@ -242,12 +242,12 @@ public class PositionBase : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
         }
         this.transform.parent = localParent;
         // A release before the hold time ran out is only a tap, so nothing is swapped.
-        if(isfollow >= 0)//1.松手早了 2.一直是0
+        if(followState >= 0)//1.松手早了 2.一直是0
         {
-            isfollow = 0;
+            followState = 0;
             return;
         }
-        isfollow = 0;//归0
+        followState = 0;//归0
         transform.localPosition = originalpos;
 
         #region 交换位置
@@ -259,20 +259,20 @@ public class PositionBase : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
 
             PositionBase p = swapped.GetComponent<PositionBase>();
             p.transform.localPosition = p.originalpos;
-            AppBase t = p.currentapp;
+            AppBase swappedApp = p.currentapp;
 
             // The apps and their empty flags change slots; the position objects stay where they
             // are.
             p.currentapp = currentapp;
-            currentapp = t;
+            currentapp = swappedApp;
 
             // The back-references are updated so that each app points at its new slot.
             currentapp.position = this; //应用交换，数值的绑定也要交换
             p.currentapp.position = p;
 
-            bool bool_t = empty;
+            bool wasEmpty = empty;
             empty = p.empty;
-            p.empty = bool_t;
+            p.empty = wasEmpty;
 
             if(!empty)
             {

@@ -38,19 +38,19 @@ public class Torch : GUIBase {
     
     // 寻找能量未满的App中能量最低的一个,如果没有则返回第一个位置的App.
     private AppBase LeastEnergyApp() {
-        PositionBase[] positionBase = Singleton<DesktopManager>.Instance.apps;
+        PositionBase[] positions = Singleton<DesktopManager>.Instance.apps;
         int index = 0;
-        for (int i = 1; i < positionBase.Length; i++) {
-            if (positionBase[i].currentapp.Energy >= 0 && !positionBase[i].empty) {
+        for (int i = 1; i < positions.Length; i++) {
+            if (positions[i].currentapp.Energy >= 0 && !positions[i].empty) {
                 // A full current pick loses to any app below max; otherwise only a lower non-full
                 // app replaces it.
-                if (positionBase[index].currentapp.Energy == positionBase[index].currentapp.maxenergy && positionBase[i].currentapp.Energy < positionBase[i].currentapp.maxenergy) {
+                if (positions[index].currentapp.Energy == positions[index].currentapp.maxenergy && positions[i].currentapp.Energy < positions[i].currentapp.maxenergy) {
                     index = i;
-                } else if (positionBase[i].currentapp.Energy != positionBase[i].currentapp.maxenergy && positionBase[i].currentapp.Energy < positionBase[index].currentapp.Energy) {
+                } else if (positions[i].currentapp.Energy != positions[i].currentapp.maxenergy && positions[i].currentapp.Energy < positions[index].currentapp.Energy) {
                     index = i;
                 }
             }
         }
-        return positionBase[index].currentapp;
+        return positions[index].currentapp;
     }
 }
