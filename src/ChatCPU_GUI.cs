@@ -41,7 +41,7 @@ public class ChatCPU_GUI : GUIBase
         {
             for(int i=0;i<buttonTransform.childCount;i++)
             {
-                (buttonTransform.GetChild(i)).GetComponent<Button>().interactable = false;
+                buttonTransform.GetChild(i).GetComponent<Button>().interactable = false;
             }
         }
     }
@@ -85,7 +85,7 @@ public class ChatCPU_GUI : GUIBase
         AIText.DOText(responseDialogues[index].dialogue,2f);
         for(int i=0;i<buttonTransform.childCount;i++)
         {
-            (buttonTransform.GetChild(i)).GetComponent<Button>().interactable = false;
+            buttonTransform.GetChild(i).GetComponent<Button>().interactable = false;
         }
         this.isChat=true;
     }

@@ -26,7 +26,7 @@ public class JumpWindow : MonoBehaviour {
                     state++;
                     time = 3;
                 } else {
-                    transform.localPosition += new Vector3(0, -640, 0) * Time.deltaTime; ;
+                    transform.localPosition += new Vector3(0, -640, 0) * Time.deltaTime;
                 }
                 break;
             case 2:
@@ -43,7 +43,7 @@ public class JumpWindow : MonoBehaviour {
                 if (time <= 0) {
                     state = 0;
                 } else {
-                    transform.localPosition -= new Vector3(0, -640, 0) * Time.deltaTime; ;
+                    transform.localPosition -= new Vector3(0, -640, 0) * Time.deltaTime;
                 }
                 break;
         }

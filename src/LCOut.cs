@@ -163,11 +163,10 @@ public class LCOut : GUIBase {
         var searchApps = from pos in FindObjectsOfType<PositionBase>()
                          where checkNeighborDistance(pos.transform.localPosition)
                          select pos;
-        PositionBase[] searchAppArray = searchApps.ToArray();
-        foreach (var item in searchAppArray) {
+        apps = searchApps.ToArray();
+        foreach (var item in apps) {
             Debug.Log("Searched Apps" + item.transform.name);
         }
-        apps = searchAppArray;
     }
 
     /// <summary>
@@ -201,7 +200,7 @@ public class LCOut : GUIBase {
         yield return new WaitForSeconds(1f);
         buyInterface.gameObject.SetActive(false);
         // Closes only if still active; a closed window would make Disappear pointless.
-        if (transform.gameObject.activeSelf) {
+        if (gameObject.activeSelf) {
             Disappear();
         }
     }

@@ -28,7 +28,7 @@ public class NewBean : AppBase
         List<int> indexesList=new List<int>();
          for(int i=0;i<Singleton<DesktopManager>.Instance.apps.Length;i++){
                      // Clock slots are excluded, so the clock's energy is never zeroed here.
-                     if(!Singleton<DesktopManager>.Instance.apps[i].empty&&!Singleton<DesktopManager>.Instance.apps[i].isClock&&!Singleton<DesktopManager>.Instance.apps[i].empty){
+                     if(!Singleton<DesktopManager>.Instance.apps[i].empty&&!Singleton<DesktopManager>.Instance.apps[i].isClock){
                          indexesList.Add(i);
                      }
                  } 

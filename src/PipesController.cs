@@ -41,7 +41,7 @@ public class PipesController : Singleton<PipesController>
             var down = Instantiate(downPipe, transform);
             up.AddComponent<Pipe>();
             down.AddComponent<Pipe>();
-            if (transform.GetChild(0).transform.position.x <scoreBound.position.x)
+            if (transform.GetChild(0).position.x <scoreBound.position.x)
             {
                 score += shieldAmount;
                 // Score and the linked app's shield increase together by shieldAmount.
