@@ -77,10 +77,9 @@ public class PositionBase : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
 
    
 
-    private void Update()//自方法一
+    private void Update()
     {
         openguicd -= Time.deltaTime;
-        //以上已经完成了自方法一
 
         #region 时钟和正常App轨道分离
         if(isClock){
@@ -182,14 +181,14 @@ public class PositionBase : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
             // Reparented to the UI centre while dragged; OnPointerUp puts it back.
             this.transform.parent = Singleton<ObjectManager>.Instance.UIcenter;
             openguicd = 0.2f;
-            #region 方法二 鼠标移动
+            #region 鼠标移动
                 this.transform.position = Camera.main.ScreenToWorldPoint(Input.mousePosition);
                 // Z is flattened to 0 so the icon stays on the UI plane.
                 this.transform.position = new Vector3(this.transform.position.x, this.transform.position.y, 0);
 
             #endregion
 
-            #region 方法三 临近孔位交换
+            #region 临近孔位交换
 
 
          
