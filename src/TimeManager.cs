@@ -28,8 +28,8 @@ public class TimeManager : Singleton<TimeManager>
     private void Awake()
     {
         Instance = this;
-        // 360 game seconds make a day, 15 per hour, so 90 is 06:00. The game starts unfrozen at
-        // dawn.
+        // 360 game seconds make a day, 15 per hour, so 90 is 06:00. The game starts frozen at dawn;
+        // the end of the tutorial unfreezes it.
         time = 90;
         cooldown = 15;
         maxtime = 360;
